@@ -1,0 +1,89 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Accumulates play time across sessions in GameConstants.difference and logs a daily reward once
+/// 24 hours of it add up.
+/// </summary>
+public class DailyRewardManager : MonoBehaviour
+
+{
+
+    public delegate void ClaimReward();
+
+    public static event ClaimReward OnClaimReward;
+
+    DateTime currentDate;
+    DateTime oldDate;
+    void Awake()
+    {
+        if (PlayerPrefs.GetInt(MyPlayerPrefs.playingForTheFirstTime, 0) == 0)
+        {
+            PlayerPrefs.SetInt(MyPlayerPrefs.playingForTheFirstTime, 1);
+        }
+        // adjustTimer keeps the session start from being reset when this object wakes again after
+        // a scene reload.
+        if (!GameConstants.adjustTimer)
+        {
+            GameConstants.adjustTimer = true;
+            GameConstants.gameStartTime = System.Convert.ToInt64(System.DateTime.Now.ToBinary().ToString());
+        }
+        currentDate = System.DateTime.Now;
+        #region Old Date
+
+        // With no saved quit time, the default is now, so the first run adds a zero gap.
+        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString()));
+
+        oldDate = DateTime.FromBinary(temp);
+
+        TimeSpan difference = currentDate.Subtract(oldDate);
+        #endregion
+
+        // With no saved total, the default is this session's gap, and the gap is then added once
+        // more below.
+        TimeSpan differnceInPlayerPrefs = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
+        GameConstants.difference = differnceInPlayerPrefs;
+        GameConstants.difference += difference;
+        Debug.Log(GameConstants.difference.Hours);
+        // TotalHours, not Hours, so 1 day 2 hours counts as 26, not 2.
+        if(GameConstants.difference.TotalHours >= 24)
+        {
+            Debug.Log("Claim Reward");
+            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed " );
+            // Subtracting the value from itself resets the total to zero.
+            GameConstants.difference -= GameConstants.difference;
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        currentDate = System.DateTime.Now;
+
+        long temp = GameConstants.gameStartTime;
+
+        oldDate = DateTime.FromBinary(temp);
+
+        // Time from the session start to quit is added, so the saved total holds time played plus
+        // time away.
+        TimeSpan difference = currentDate.Subtract(oldDate);
+        GameConstants.difference +=difference;
+        Debug.Log(GameConstants.difference);
+        // Both keys are written only on quit; a session killed without OnApplicationQuit adds
+        // nothing.
+        PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
+        PlayerPrefs.SetString("differnce", GameConstants.difference.ToString());
+    }
+
+
+    IEnumerator ShowDailyAward()
+    {
+        yield return new WaitForSeconds(1);
+        if (OnClaimReward != null)
+        {
+            OnClaimReward();
+        }
+    }
+
+}
