@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Accumulates play time across sessions in GameConstants.difference and logs a daily reward once
+/// Accumulates play time across sessions in GameConstants.difference and raises OnClaimReward once
 /// 24 hours of it add up.
 /// </summary>
 public class DailyRewardManager : MonoBehaviour
@@ -54,6 +54,7 @@ public class DailyRewardManager : MonoBehaviour
             ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed " );
             // Subtracting the value from itself resets the total to zero.
             GameConstants.difference -= GameConstants.difference;
+            StartCoroutine(ShowDailyAward());
         }
     }
 

@@ -32,10 +32,17 @@ public class GameManager : MonoBehaviour {
 
      void OnEnable()
     {
+        DailyRewardManager.OnClaimReward += ShowDailyAward;
     }
 
      void OnDisable()
     {
+        DailyRewardManager.OnClaimReward -= ShowDailyAward;
+    }
+
+    void ShowDailyAward()
+    {
+        dailyAwardDialogue.SetActive(true);
     }
     void SetLevelSelection()
     {

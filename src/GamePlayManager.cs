@@ -627,7 +627,7 @@ public class GamePlayManager : MonoBehaviour
     }
     void OnDropingPosition()
     {
-
+        playerControllerExtension.DropPersonInHand();
     }
 
     void HasPickedUpPerson()

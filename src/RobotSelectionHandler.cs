@@ -203,7 +203,7 @@ public class RobotSelectionHandler : MonoBehaviour, IGSSInAppPurchases
             PlayerPrefs.SetInt(MyPlayerPrefs.robot3, 1);
             HideUnlockAllButton();
             SwitchButtons(currentRobot);
-            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Store => Unlock All Levels Purchased");
+            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Store => Unlock All Robots Purchased");
             Debug.Log("Unlock All Robots Purchased");
         }
     }

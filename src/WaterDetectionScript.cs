@@ -22,7 +22,7 @@ public class WaterDetectionScript : MonoBehaviour {
 				
 				RaycastHit hit;
 				Vector3 forward = transform.TransformDirection(Vector3.forward);
-					if (Physics.Raycast(transform.position, forward * rayLength, out hit))
+					if (Physics.Raycast(transform.position, forward, out hit, rayLength))
 					{
 							Debug.Log( hit.collider.name);
 							if (hit.collider.gameObject.tag== "Fire") 
