@@ -86,10 +86,7 @@ public static class Scenes
         return g;
     }
 
-    static Image Bar(string name, GameObject parent, bool on = true)
-    {
-        return N(name, parent, on).AddComponent<Image>();
-    }
+    static Image Bar(string name, GameObject parent) { return N(name, parent).AddComponent<Image>(); }
 
     static Text Label(string name, GameObject parent) { return N(name, parent).AddComponent<Text>(); }
 
@@ -127,7 +124,7 @@ public static class Scenes
 
     static void GamePlay()
     {
-        var sound = A<SoundManager>("SoundManager");
+        A<SoundManager>("SoundManager");
         A<DailyRewardManager>("DailyRewardManager");
         var loading = A<LoadingHandler>("LoadingScreen");
         loading.alphaDecreaseAmount = 0.05f;
@@ -259,8 +256,8 @@ public static class Scenes
         GameObject flyingButtons = N("FlyingConversionButtons", u, false);
         GameObject toJetButton = Btn("ConvertToJetButton", u, false);
 
-        // The player's forms under Character: 0 jet's parts, 1 truck, 2 trailer truck, 3 the forms that
-        // come and go (conversion, converted car, jet), 4 robot. All groups sit at the origin, so the
+        // The player's forms under Character: 0 the group switched on for flight, 1 truck, 2 trailer
+        // truck, 3 the forms that come and go (conversion, converted car, jet), 4 robot. All groups sit at the origin, so the
         // forms' local positions are world positions.
         GameObject character = N("Character");
         GameObject jetGroup = N("JetGroup", character, false);
@@ -284,7 +281,7 @@ public static class Scenes
         GameObject player = N("Player", character, false);
         player.tag = "Player";
         Box(player, false, 1, 2).center = new Vector3(0, 1, 0);
-        var hero = A<HeroCtrl>(player);
+        A<HeroCtrl>(player);
         A<HeroCamera>(player);
         var heroExt = A<HeroControllerExtension>(player);
         var persons = A<PersonSwitchingHandler>(player);
