@@ -101,7 +101,7 @@ namespace UnityEngine
                 isEnabled = value;
                 if (this is MonoBehaviour mb && gameObject.activeInHierarchy && !EngineHost.building)
                 {
-                    if (value) EngineHost.Enable(mb); else EngineHost.Call(mb, "OnDisable");
+                    if (value) EngineHost.Enable(mb); else EngineHost.Disable(mb);
                 }
             }
         }
@@ -109,7 +109,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, onEnableRan;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
 
