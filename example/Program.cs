@@ -57,6 +57,7 @@ public static class Host
     /// that no script has is taken as the text of a GUI button the object's script draws.</summary>
     static string Click(GameObject target, string method, string arg)
     {
+        if (!target.activeInHierarchy) return target.name + " is not shown\n";
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
         {
             MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);

@@ -35,7 +35,7 @@ public class MenuTests : GameTest
         Play("GamePlay");
         Assert.True(Active("MainMenu"));
         Assert.DoesNotContain("interstitial", Printed);
-        Run("click AboutUs BackButtonClicked");
+        Run("click MainMenu AboutUsClicked", "click AboutUs BackButtonClicked");
         Assert.True(Active("MainMenu"));
         Assert.Contains("interstitial shown at place 1", Printed);
 
