@@ -425,7 +425,8 @@ public static class Scenes
         // Rescue: the pick-up spot (child 1 the person lying there), the final spot it opens, the
         // person carried once picked up.
         model.pickingPosition = N(n + "PickPoint", lv, true, 10, 0, 3).transform;
-        GameObject pick = N(n + "PickUp", lv, true, 10, 0, 5);
+        // The spots that a cutscene reveals start hidden.
+        GameObject pick = N(n + "PickUp", lv, System.Array.IndexOf(new[] { 1, 4, 7, 9, 11 }, i) < 0, 10, 0, 5);
         Box(pick, true, 3, 3);
         var pickUp = A<PickUpHandler>(pick);
         pickUp.mapPoint = N(n + "MapPoint", pick);
@@ -526,6 +527,7 @@ public static class Scenes
         heist.getawayDelay = 1;
         heist.getawayTime = 4;
         heist.levelObjects = new[] { F("Level8Enemies") };
+        heist.levelObjects[0].SetActive(false);
 
         var roof = Cut<RoofTopFireHandler>(9);
         roof.cutSceneCam = Cam(9);
@@ -538,6 +540,7 @@ public static class Scenes
         pump.blastDelay = 2;
         pump.cutSceneLength = 3;
         pump.levelObjects = new[] { F("Level10Enemies") };
+        pump.levelObjects[0].SetActive(false);
         pump.fire = N("Level10Blast", F("Level10"), false, 6, 0, 0);
         A<ExplosionPhysicsForce>(pump.fire);
         A<ParticleSystemMultiplier>(pump.fire).multiplier = 1.5f;

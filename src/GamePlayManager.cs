@@ -878,6 +878,8 @@ public class GamePlayManager : MonoBehaviour
         flyingcarActiveButton.SetActive(false);
         transferRobo.transform.localPosition = truckfrontbody.transform.localPosition;
         transferRobo.transform.localRotation = truckfrontbody.transform.localRotation;
+        convertedcar.transform.localPosition = truckfrontbody.transform.localPosition;
+        convertedcar.transform.localRotation = truckfrontbody.transform.localRotation;
 
         transferRobo.transform.localPosition = new Vector3(transferRobo.transform.localPosition.x, transferRobo.transform.localPosition.y + 10, transferRobo.transform.localPosition.z);
 
