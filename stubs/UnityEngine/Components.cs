@@ -11,7 +11,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public AudioClip clip;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public int oneShots { get; private set; }
         public void Play() { isPlaying = true; }
@@ -39,7 +38,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material;
     }
 
     public class MeshRenderer : Renderer { }
@@ -49,10 +47,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         internal bool emitting = true;
-        public bool isPlaying { get; private set; }
         public EmissionModule emission { get { return new EmissionModule(this); } }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
 
         public struct EmissionModule
         {

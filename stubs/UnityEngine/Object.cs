@@ -63,7 +63,6 @@ namespace UnityEngine
         public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 
         static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(MonoBehaviour) };
@@ -121,22 +120,17 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(c => c.routine == routine); }
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(c => c == routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(c => c.owner == this && c.methodName != "Invoke"); }
 
         public void Invoke(string methodName, float time)
         {
             EngineHost.StartCoroutine(this, InvokeAfter(methodName, time), "Invoke");
         }
 
-        public void CancelInvoke() { EngineHost.StopCoroutines(c => c.owner == this && c.methodName == "Invoke"); }
-
         IEnumerator InvokeAfter(string methodName, float time)
         {
             yield return new WaitForSeconds(time);
             EngineHost.Method(GetType(), methodName).Invoke(this, null);
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class GameObject : Object
@@ -144,10 +138,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] types)
         {
@@ -195,12 +186,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray(); }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
@@ -209,12 +194,6 @@ namespace UnityEngine
                 if (found != null) return found;
             }
             return default(T);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -244,7 +223,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Transform parent, Dictionary<Object, Object> map)
         {
-            var clone = new GameObject(name) { tag = tag, layer = layer, active = active };
+            var clone = new GameObject(name) { tag = tag, active = active };
             map[this] = clone;
             map[transform] = clone.transform;
             clone.transform.parent = parent;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Collider : Component
     {
@@ -113,14 +113,11 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            bool instant = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
-            bool byMass = mode == ForceMode.Force || mode == ForceMode.Impulse;
-            velocity += force * (instant ? 1f : Time.fixedDeltaTime) / (byMass ? mass : 1f);
+            velocity += force * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
         }
 
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
