@@ -118,8 +118,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(c => c.routine == routine); }
-        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(c => c == routine); }
 
         public void Invoke(string methodName, float time)
         {

@@ -17,18 +17,15 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        public void SetParent(Transform newParent)
         {
             Vector3 position = this.position;
             Quaternion rotation = this.rotation;
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
-            if (worldPositionStays)
-            {
-                this.position = position;
-                this.rotation = rotation;
-            }
+            this.position = position;
+            this.rotation = rotation;
         }
 
         public int childCount { get { return children.Count; } }
