@@ -52,8 +52,12 @@ public class DailyRewardManager : MonoBehaviour
         {
             Debug.Log("Claim Reward");
             ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed " );
-            // Subtracting the value from itself resets the total to zero.
+            // Subtracting the value from itself resets the total to zero; it is saved with now as the
+            // quit time and session start, so a reload finds no award and the next 24 hours count from here.
             GameConstants.difference -= GameConstants.difference;
+            GameConstants.gameStartTime = System.DateTime.Now.ToBinary();
+            PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
+            PlayerPrefs.SetString("differnce", GameConstants.difference.ToString());
             StartCoroutine(ShowDailyAward());
         }
     }
@@ -71,8 +75,8 @@ public class DailyRewardManager : MonoBehaviour
         TimeSpan difference = currentDate.Subtract(oldDate);
         GameConstants.difference +=difference;
         Debug.Log(GameConstants.difference);
-        // Both keys are written only on quit; a session killed without OnApplicationQuit adds
-        // nothing.
+        // Both keys are written on quit and when the award is given; a session killed without
+        // OnApplicationQuit adds nothing.
         PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
         PlayerPrefs.SetString("differnce", GameConstants.difference.ToString());
     }

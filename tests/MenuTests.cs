@@ -284,6 +284,10 @@ public class MenuTests : GameTest
         Assert.Equal(50, Coins);
         Assert.False(Active("DailyAward"));
         Assert.True(Playing("SoundManager.claimReward"));
+        for (int reload = 0; reload < 2; reload++)
+            Run("click MainMenu AboutUsClicked", "click AboutUs BackButtonClicked", "wait 1.1");
+        Assert.False(Active("DailyAward"));
+        Assert.Equal(50, Coins);
 
         Run("quit");
         Assert.True(System.TimeSpan.Parse(PlayerPrefs.GetString("differnce")).TotalHours < 1);
