@@ -160,7 +160,8 @@ public class GpUiManager : MonoBehaviour {
 		GameConstants.levelComplete = true;
 		SoundManager.instance.levelCompleted = true;
 		SoundManager.instance.PlayLevelCompleteSound();
-		if (PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0) < GameConstants.currentLevel + 1)
+		// A level played through a video (one play bought) opens no card.
+		if (!GameConstants.isWatchVideoLevel && PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0) < GameConstants.currentLevel + 1)
 			PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, GameConstants.currentLevel + 1);
 		HideControls();
 		levelCompleteDialogue.SetActive(true);

@@ -87,6 +87,19 @@ public class LevelRuleTests : LevelTest
     }
 
     [Fact]
+    public void ALevelPlayedThroughAVideoOpensNoCard()
+    {
+        PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, 2);
+        PlayerPrefs.SetInt(MyPlayerPrefs.RobotSelectionFirstTime, 1);
+        Play("GamePlay", "click MainMenu PlayButtonClicked", "click LevelSelection watchVideoToPlay 13", "click RobotSelection SelectClicked",
+            "wait 1.1", Ok, "wait 1.5", "enter Level13PickUp Player", "enter Level13FinalSpot Player", "wait 2.1");
+        Assert.True(Active("LevelCompleteDialogue"));
+        Assert.Equal(2, Unlocked);
+        Run("click LevelCompleteDialogue LevelsClicked", "wait 0.1");
+        Assert.True(Active("LevelCard3Lock") && Active("LevelCard13Lock"));
+    }
+
+    [Fact]
     public void LevelsAndHomeReloadIntoLevelSelectionAndTheMainMenu()
     {
         Level(13, "wait 1.1", Ok, "wait 1.5", "enter Level13PickUp Player", "enter Level13FinalSpot Player", "wait 2.1",
