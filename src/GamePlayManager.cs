@@ -15,6 +15,8 @@ public class GamePlayManager : MonoBehaviour
     /// earlier one. The static EnemyDied routes kills through it.
     /// </summary>
     public static GamePlayManager instance;
+    public delegate void BattleRound();
+    public static event BattleRound RoundCleared;
     private HeroCamera playerCamera;
     private HeroCtrl playerController;
     private HeroControllerExtension playerControllerExtension;
@@ -671,8 +673,8 @@ public class GamePlayManager : MonoBehaviour
     {
         enemiesKilledSoFar++;
         // Normal levels complete after the kill target is reached. Beyond TotalLevels the count
-        // cycles instead: each full round resets the counter and restores health, 10 on level 17
-        // and 20 on other levels.
+        // cycles instead: each full round resets the counter, restores health, 10 on level 17
+        // and 20 on other levels, and brings the next wave.
         if (GameConstants.currentLevel <= GameConstants.TotalLevels)
         {
             StartCoroutine(UpdateEnemyBar(0));
@@ -697,6 +699,8 @@ public class GamePlayManager : MonoBehaviour
                 {
                     playerControllerExtension.AddHealth(10);
                 }
+                if (RoundCleared != null)
+                    RoundCleared();
 
             }
         }

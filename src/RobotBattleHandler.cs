@@ -38,6 +38,14 @@ public class RobotBattleHandler : MonoBehaviour {
     void Start () {
         StartCoroutine(HandlerCutScene());
 	}
+    void OnEnable()
+    {
+        GamePlayManager.RoundCleared += ManageEnemies;
+    }
+    void OnDisable()
+    {
+        GamePlayManager.RoundCleared -= ManageEnemies;
+    }
     void SelectSpawnPositions()
     {
         positionMatched = true;

@@ -262,7 +262,7 @@ public class LevelTests : LevelTest
     }
 
     [Fact]
-    public void RobotBattleSpawnsItsEnemiesAndEachRoundRestoresHealth()
+    public void RobotBattleSpawnsItsEnemiesAndEachRoundRestoresHealthAndBringsTheNextWave()
     {
         Level(17, "wait 1.1", Ok, "wait 8");
         GameObject[] enemies = Clones("BattleEnemy");
@@ -272,12 +272,20 @@ public class LevelTests : LevelTest
         Assert.True(Active("ObjectiveDialogue"));
         Run(Ok, "wait 2.1");
         Assert.Equal("0/" + enemies.Length, Text("EnemyCounter"));
-        float health = Fill("HealthBar");
-        Assert.True(health < 1f);
-        Run("click GpUiManager FireButtonPressed true", "wait 1.5");
-        Assert.Empty(Clones("BattleEnemy"));
-        Assert.True(Fill("HealthBar") > health);
-        Run("wait 2");
+        for (int round = 0; round < 2; round++)
+        {
+            float health = Fill("HealthBar");
+            Assert.True(health < 1f);
+            Run("click GpUiManager FireButtonPressed true");
+            for (int i = 0; i < 500 && enemies.Any(e => e != null); i++, Run("wait 0.02"))
+                health = Fill("HealthBar");
+            Run("click GpUiManager FireButtonPressed false");
+            Assert.True(Fill("HealthBar") > health);
+            enemies = Clones("BattleEnemy");
+            Assert.InRange(enemies.Length, 2, 4);
+            Run("wait 2.1");
+            Assert.Equal("0/" + enemies.Length, Text("EnemyCounter"));
+        }
         Assert.False(Active("LevelCompleteDialogue"));
     }
 
