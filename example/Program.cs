@@ -32,6 +32,9 @@ public static class Host
                     EngineHost.Enter(Find(words[1]), Find(words[2]));
                     EngineHost.Frame();
                     return "";
+                case "mouse":
+                    Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+                    return "";
                 case "show":
                     return Show(Find(words[1]));
                 case "quit":
@@ -81,7 +84,7 @@ public static class Host
     static string Show(GameObject o)
     {
         var text = new StringBuilder();
-        text.AppendLine(o.name + (o.activeInHierarchy ? " active" : o.activeSelf ? " active, under an inactive parent" : " inactive") + " at " + o.transform.position);
+        text.AppendLine(o.name + (o.activeInHierarchy ? " active" : o.activeSelf ? " active, under an inactive parent" : " inactive") + " at " + o.transform.position + ", rotation " + o.transform.eulerAngles);
         for (int i = 0; i < o.transform.childCount; i++)
         {
             GameObject child = o.transform.GetChild(i).gameObject;

@@ -117,7 +117,7 @@ public static class Scenes
     static readonly int[] personFields = { 1, 2, 3, 4, 5, 6, 8, 9, 13, 14, 15, 16 };
     // Per level: 0 firefighting, 1 shooting, 2 rescue, 3 dual; and the enemies it holds.
     static readonly int[] levelTypes = { 1, 2, 3, 1, 2, 0, 3, 2, 1, 2, 1, 2, 2, 3, 3, 3, 3, 1 };
-    static readonly int[] levelEnemies = { 2, 0, 2, 2, 0, 0, 2, 0, 3, 0, 2, 0, 0, 1, 1, 1, 2, 0 };
+    static readonly int[] levelEnemies = { 2, 0, 2, 0, 0, 0, 2, 0, 3, 0, 2, 0, 0, 1, 1, 1, 2, 0 };
     static readonly string[] objectives = {
         "Put out the fire", "Kill all the criminals", "Rescue the injured person and take them to safety",
         "Kill the criminals and rescue the hostage", "Destroy the enemy robots" };

@@ -20,7 +20,8 @@ public class LevelRuleTests : LevelTest
         Assert.True(Active("RccControls"));
         Run("wait 1");
         Assert.True(Active("ObjectiveDialogue"));
-        Run(Ok);
+        Run(Ok, "wait 60");
+        Assert.False(Active("LevelFailDialogue"));
 
         Level(2, "wait 1.1", Ok, "wait 0.1");
         Assert.True(Active("TrailerTruck") && Active("RccControls") && Active("EnemyCounterBar"));

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.Utility;
 using Xunit;
@@ -25,20 +26,17 @@ public class SampleTests : GameTest
     [Fact]
     public void MiniMapCreatesAnItemWhereFire1PointsAndHBlinks()
     {
-        Play("Samples", "wait 0.1");
-        Input.mousePosition = new Vector3(500, 300, 0);
-        Run("key Fire1");
-        GameObject item = Find("MapItem");
-        Assert.Equal(1f, item.transform.position.x, 2);
-        Assert.Equal(0.5f, item.transform.position.y, 2);
+        Play("Samples", "wait 0.1", "mouse 500 300", "key Fire1", "mouse 300 400", "key Fire1");
+        Transform[] items = Find("MiniMap").GetComponentsInChildren<Transform>().Where(t => t.name == "MapItem").ToArray();
+        Assert.Equal(new Vector3(1, 0.5f, 0), items[0].position);
+        Assert.Equal(new Vector3(-1, 0.5f, 1), items[1].position);
         Run("key H");
         Assert.True(Active("HitEffect"));
         Run("wait 0.6");
         Assert.False(Active("HitEffect"));
 
-        Input.mousePosition = new Vector3(5000, 300, 0);
-        Run("key Fire1");
-        Assert.Single(Find("MiniMap").GetComponentsInChildren<Transform>(), t => t.name == "MapItem");
+        Run("mouse 5000 300", "key Fire1");
+        Assert.Equal(2, Find("MiniMap").GetComponentsInChildren<Transform>().Count(t => t.name == "MapItem"));
     }
 
     [Fact]
