@@ -56,11 +56,15 @@ public static class Host
         return found;
     }
 
-    /// <summary>What a UI button or slider does: calls that public method on the object's script. A method
-    /// that no script has is taken as the text of a GUI button the object's script draws.</summary>
+    /// <summary>What a UI button or slider does: calls that public method on the object's script, refused
+    /// while the buttons that make it are hidden or not interactable. A method that no script has is taken
+    /// as the text of a GUI button the object's script draws.</summary>
     static string Click(GameObject target, string method, string arg)
     {
         if (!target.activeInHierarchy) return target.name + " is not shown\n";
+        if (typeof(IGSSInAppPurchases).GetMethod(method) != null) return method + " is the billing service's answer, not a button\n";
+        string refused = Scenes.Refused(target.name + " " + method + " " + arg) ?? Scenes.Refused(target.name + " " + method);
+        if (refused != null) return refused + "\n";
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
         {
             MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);

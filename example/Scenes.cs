@@ -11,6 +11,8 @@ using UnityStandardAssets.Effects;
 public static class Scenes
 {
     static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+    // The buttons, by the click each makes ("OBJECT METHOD [ARG]").
+    static readonly List<KeyValuePair<string, GameObject>> clicks = new List<KeyValuePair<string, GameObject>>();
 
     public static void Register()
     {
@@ -22,6 +24,7 @@ public static class Scenes
     static void Build(System.Action build)
     {
         scripts.Clear();
+        clicks.Clear();
         build();
         foreach (MonoBehaviour s in scripts) Fill(s);
     }
@@ -78,10 +81,20 @@ public static class Scenes
         return b;
     }
 
-    static GameObject Btn(string name, GameObject parent, bool on = true, bool animated = false)
+    /// <summary>Why the host refuses a click: every button that makes it is hidden or not interactable.
+    /// Null where one can be pressed, or where the scene makes no button for it.</summary>
+    public static string Refused(string click)
+    {
+        var made = clicks.FindAll(c => string.Equals(c.Key, click, System.StringComparison.OrdinalIgnoreCase));
+        if (made.Count == 0 || made.Exists(c => c.Value.activeInHierarchy && c.Value.GetComponent<Button>().interactable)) return null;
+        return made[0].Value.name + (made[0].Value.activeInHierarchy ? " is not interactable" : " is not shown");
+    }
+
+    static GameObject Btn(string name, GameObject parent, string click, bool on = true, bool animated = false)
     {
         GameObject g = N(name, parent, on);
         g.AddComponent<Button>();
+        clicks.Add(new KeyValuePair<string, GameObject>(click, g));
         if (animated) g.AddComponent<Animation>();
         return g;
     }
@@ -174,7 +187,7 @@ public static class Scenes
             N("LevelCard" + i + "Chain", card);
         }
         N("ContractCard17", N("Contracts", ss.gameObject));
-        ss.unlockAllButton = Btn("UnlockAllLevelsButton", ss.gameObject);
+        ss.unlockAllButton = Btn("UnlockAllLevelsButton", ss.gameObject, "LevelSelection unloackAllButtonClicked");
         ss.dummyEnv = env;
 
         // Robot selection and the coin store.
@@ -197,25 +210,25 @@ public static class Scenes
         rs.robotSprites = new GameObject[4];
         for (int i = 0; i < 4; i++) rs.robotSprites[i] = N("Robot" + i, r, false);
         rs.selectedImage = N("SelectedImage", r);
-        rs.selectButton = Btn("SelectButton", r);
-        rs.buyButton = Btn("BuyButton", r, true, true);
-        rs.unloackAllButton = Btn("UnlockAllRobotsButton", r);
-        rs.rightArrow = Btn("RightArrow", r);
-        rs.leftArrow = Btn("LeftArrow", r);
-        rs.backButton = Btn("RobotBackButton", r);
-        rs.watchVideoButton = Btn("WatchVideoButton", r);
+        rs.selectButton = Btn("SelectButton", r, "RobotSelection SelectClicked");
+        rs.buyButton = Btn("BuyButton", r, "RobotSelection BuyClicked", true, true);
+        rs.unloackAllButton = Btn("UnlockAllRobotsButton", r, "RobotSelection unlockAllButtonClicked");
+        rs.rightArrow = Btn("RightArrow", r, "RobotSelection ArrowClicked False");
+        rs.leftArrow = Btn("LeftArrow", r, "RobotSelection ArrowClicked True");
+        rs.backButton = Btn("RobotBackButton", r, "RobotSelection BackClicked");
+        rs.watchVideoButton = Btn("WatchVideoButton", r, "RobotSelection watchVideoToGetCoins");
         rs.confirmationDialogue = N("ConfirmationDialogue", r, false);
-        rs.yesButton = Btn("YesButton", rs.confirmationDialogue, true, true);
-        rs.noButton = Btn("NoButton", rs.confirmationDialogue);
+        rs.yesButton = Btn("YesButton", rs.confirmationDialogue, "RobotSelection YesClicked", true, true);
+        rs.noButton = Btn("NoButton", rs.confirmationDialogue, "RobotSelection NoClicked");
         rs.purchaseSuccessfulDialogue = N("PurchaseSuccessfulDialogue", r, false);
-        rs.okButton = Btn("OkButton", rs.purchaseSuccessfulDialogue, true, true);
+        rs.okButton = Btn("OkButton", rs.purchaseSuccessfulDialogue, "RobotSelection OkButtonClicked False", true, true);
         rs.notEnoughCoinsDialogue = N("NotEnoughCoinsDialogue", r, false);
         var store = A<StoreHandler>("CoinStore", r, false);
         rs.purchaseCoinsDialogue = store.gameObject;
         store.RobotSelectionhandler = rs;
-        store.coins500Button = Btn("Coins500Button", store.gameObject);
-        store.coins1000Button = Btn("Coins1000Button", store.gameObject);
-        store.coins2000Button = Btn("Coins2000Button", store.gameObject);
+        store.coins500Button = Btn("Coins500Button", store.gameObject, "CoinStore InAppClicked get500coins");
+        store.coins1000Button = Btn("Coins1000Button", store.gameObject, "CoinStore InAppClicked get1000coins");
+        store.coins2000Button = Btn("Coins2000Button", store.gameObject, "CoinStore InAppClicked get2000coins");
         GameObject award = A<DailyAwardHandler>("DailyAward", null, false).gameObject;
 
         // The city, with the burning building of the firefighting level (level 5). It is active from the
@@ -231,12 +244,12 @@ public static class Scenes
         ui.rccControls = N("RccControls", u, false);
         ui.robotControls = N("RobotControls", u, false);
         ui.jetControls = N("JetControls", u, false);
-        ui.flyButton = Btn("FlyButton", ui.robotControls);
-        ui.landButton = Btn("LandButton", ui.robotControls, false);
-        Btn("WaterButton", ui.robotControls);
-        ui.rocketButton = Btn("RocketButton", ui.robotControls, false).GetComponent<Button>();
-        ui.shootingButtons = new[] { Btn("FireButton", ui.robotControls, false), ui.rocketButton.gameObject };
-        ui.pickUpButton = Btn("PickUpButton", u, false);
+        ui.flyButton = Btn("FlyButton", ui.robotControls, "GpUiManager FlyButtonClicked");
+        ui.landButton = Btn("LandButton", ui.robotControls, "GpUiManager FlyButtonClicked", false);
+        Btn("WaterButton", ui.robotControls, "GpUiManager WaterButtonPressed");
+        ui.rocketButton = Btn("RocketButton", ui.robotControls, "GpUiManager RocketFireClicked", false).GetComponent<Button>();
+        ui.shootingButtons = new[] { Btn("FireButton", ui.robotControls, "GpUiManager FireButtonPressed", false), ui.rocketButton.gameObject };
+        ui.pickUpButton = Btn("PickUpButton", u, "GpUiManager PickUpClicked", false);
         ui.healthBar = Bar("HealthBar", u);
         Image fireBar = Bar("FireBar", u);
         GameObject enemyBar = N("EnemyCounterBar", u, false);
@@ -245,7 +258,7 @@ public static class Scenes
         ui.objectiveDialogue = A<ObjectiveDialogueHandler>("ObjectiveDialogue", u, false);
         ui.objectiveDialogue.objectiveTextField = Label("ObjectiveText", ui.objectiveDialogue.gameObject);
         ui.objectiveDialogue.commoncontrols = new[] { N("CommonControls", u, false) };
-        N("PauseButton", ui.objectiveDialogue.commoncontrols[0]);
+        Btn("PauseButton", ui.objectiveDialogue.commoncontrols[0], "GpUiManager SetGamePaused true");
         ui.pauseDialogue = A<PauseHandler>("PauseDialogue", u, false);
         ui.pauseDialogue.jetmap = map.gameObject;
         ui.levelCompleteDialogue = A<LevelEndHandler>("LevelCompleteDialogue", u, false).gameObject;
@@ -254,7 +267,7 @@ public static class Scenes
         ui.loadingPanel = N("LoadingPanel", u, false);
         GameObject robocarButtons = N("RobocarConversionButtons", u, false);
         GameObject flyingButtons = N("FlyingConversionButtons", u, false);
-        GameObject toJetButton = Btn("ConvertToJetButton", u, false);
+        GameObject toJetButton = Btn("ConvertToJetButton", u, "PlayerSwitching ConvertyToJet", false);
 
         // The player's forms under Character: 0 the group switched on for flight, 1 truck, 2 trailer
         // truck, 3 the forms that come and go (conversion, converted car, jet), 4 robot. All groups sit at the origin, so the
@@ -346,14 +359,14 @@ public static class Scenes
         gpm.jetcam = N("JetCam", conversions, false);
         gpm.transferRobo = transferRobo;
         gpm.jetControls = ui.jetControls;
-        gpm.carButton = Btn("CarButton", robocarButtons);
-        gpm.robotButton = Btn("RobotButton", robocarButtons, false);
-        gpm.flyingcarActiveButton = Btn("FlyingCarButton", flyingButtons);
-        gpm.flyingcarDeActiveButton = Btn("GroundCarButton", flyingButtons, false);
+        gpm.carButton = Btn("CarButton", robocarButtons, "GpUiManager TruckModeClicked");
+        gpm.robotButton = Btn("RobotButton", robocarButtons, "GpUiManager RobotModeClicked", false);
+        gpm.flyingcarActiveButton = Btn("FlyingCarButton", flyingButtons, "GpUiManager FlyingCarClicked");
+        gpm.flyingcarDeActiveButton = Btn("GroundCarButton", flyingButtons, "GpUiManager GroundCarClicked", false);
         gpm.jetParent = jetGroup;
         gpm.groundcarParent = truckGroup;
         gpm.dummyEnv = env;
-        gpm.boostButton = Btn("BoostButton", ui.jetControls);
+        gpm.boostButton = Btn("BoostButton", ui.jetControls, "GpUiManager BoostPressed");
         gpm.boostParticles = N("BoostParticles", jet, false);
         gpm.dustParticles = N("DustParticles", player, false);
         gpm.map = map.gameObject;

@@ -103,8 +103,7 @@ public class LevelTests : LevelTest
         Assert.Null(Find("Level8Enemy1"));
         Assert.Null(Find("Missile(Clone)"));
         Assert.Equal("1/3", Text("EnemyCounter"));
-        Run("click GpUiManager RocketFireClicked");
-        Assert.Null(Find("Missile(Clone)"));
+        Assert.Contains("RocketButton is not interactable", Run("click GpUiManager RocketFireClicked"));
         Run("wait 3");
         Assert.True(button.interactable);
         Run("click GpUiManager RocketFireClicked", "enter Level8Enemy3 Missile(Clone)");
@@ -119,6 +118,7 @@ public class LevelTests : LevelTest
     {
         Level(16, "wait 1.1", Ok, "wait 1.5");
         Assert.False(Active("PickUpButton") || Active("Level16FinalSpot"));
+        Assert.Contains("PickUpButton is not shown", Run("click GpUiManager PickUpClicked"));
         Run("enter Level16PickUp Player");
         Assert.True(Active("PickUpButton") && Active("Level16FinalSpot"));
         Assert.False(Find("Level16LyingPerson").GetComponent<SkinnedMeshRenderer>().enabled);
@@ -133,7 +133,7 @@ public class LevelTests : LevelTest
     [Fact]
     public void SprayingTheFireEmptiesItsBarThenItGoesOut()
     {
-        Level(5, "wait 1.1", Ok, "click GpUiManager WaterButtonPressed true", "wait 5");
+        Level(5, "wait 1.1", Ok, "wait 3.1", "click GpUiManager WaterButtonPressed true", "wait 5");
         Assert.True(Active("WaterSpray1Jet"));
         Assert.InRange(Fill("FireBar"), 0.45f, 0.55f);
         Assert.True(Active("Fire"));
@@ -228,11 +228,11 @@ public class LevelTests : LevelTest
         Assert.False(Active("PauseDialogue"));
         Run("wait 5");
         Assert.True(Fill("HealthBar") < health);
-        Run("click GpUiManager SetGamePaused true", "click PauseDialogue RestartClicked", "wait 0.1");
+        Run("click GpUiManager SetGamePaused true", "click PauseDialogue RestartClicked", "wait 1.1");
         Assert.True(Active("Level16"));
         Assert.Equal(1f, Fill("HealthBar"));
         Assert.False(Active("PauseDialogue"));
-        Run("click GpUiManager SetGamePaused true", "click PauseDialogue HomeClicked", "wait 0.1");
+        Run(Ok, "click GpUiManager SetGamePaused true", "click PauseDialogue HomeClicked", "wait 0.1");
         Assert.True(Active("MainMenu"));
         Assert.False(Active("Level16"));
     }

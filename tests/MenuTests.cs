@@ -147,7 +147,7 @@ public class MenuTests : GameTest
         Assert.True(Active("LevelSelection"));
         Assert.False(Active("RobotSelection"));
 
-        Run("click LevelSelection unloackAllButtonClicked");
+        Run("click LevelSelection unloackAllButtonClicked", "click LevelSelection PurchaseSuccessful " + Prefix + "unlock_all_levels");
         Assert.True(Active("LevelCard3Lock") && Active("UnlockAllLevelsButton"));
         Assert.Equal(2, PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked));
 
@@ -222,6 +222,9 @@ public class MenuTests : GameTest
         Play("GamePlay", "click MainMenu PlayButtonClicked", "click LevelSelection LevelCardClicked 0");
         Assert.True(Active("BuyButton") && Find("BuyButton").GetComponent<Animation>().isPlaying);
         Assert.False(Find("RobotBackButton").GetComponent<Button>().interactable);
+        Assert.Contains("SelectButton is not shown", Run("click RobotSelection SelectClicked"));
+        Assert.Contains("RobotBackButton is not interactable", Run("click RobotSelection BackClicked"));
+        Assert.True(Active("RobotSelection"));
         Run("click RobotSelection BuyClicked", "click RobotSelection YesClicked");
         Assert.True(Active("PurchaseSuccessfulDialogue"));
         Assert.Equal(50, Coins);
@@ -231,6 +234,8 @@ public class MenuTests : GameTest
 
         Run("click RobotSelection BackClicked", "click LevelSelection LevelCardClicked 0");
         Assert.True(Find("RobotBackButton").GetComponent<Button>().interactable);
+        Run("click RobotSelection SelectClicked", "wait 0.1");
+        Assert.True(Active("Level0"));
     }
 
     [Fact]
@@ -257,7 +262,7 @@ public class MenuTests : GameTest
     {
         OpenLevelSelection();
         Run("click LevelSelection LevelCardClicked 0", "click RobotSelection PurchaseCoinsDialogue");
-        Run("click CoinStore InAppClicked get500coins", "click CoinStore InAppClicked get2000coins");
+        Run("click CoinStore InAppClicked get500coins", "click CoinStore InAppClicked get2000coins", "click CoinStore PurchaseSuccessful " + Prefix + "get500coins");
         Assert.Equal(0, Coins);
         Assert.True(Active("Coins500Button") && Active("Coins2000Button"));
 
