@@ -30,11 +30,12 @@ public class DailyRewardManager : MonoBehaviour
             GameConstants.adjustTimer = true;
             GameConstants.gameStartTime = System.Convert.ToInt64(System.DateTime.Now.ToBinary().ToString());
         }
-        currentDate = System.DateTime.Now;
+        // The gap is measured to the session start, so a reload adds no play time, which quit adds.
+        currentDate = DateTime.FromBinary(GameConstants.gameStartTime);
         #region Old Date
 
-        // With no saved quit time, the default is now, so the first run adds a zero gap.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", System.DateTime.Now.ToBinary().ToString()));
+        // With no saved quit time, the default is the session start, so the gap is zero.
+        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", GameConstants.gameStartTime.ToString()));
 
         oldDate = DateTime.FromBinary(temp);
 

@@ -347,8 +347,8 @@ public class GamePlayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The level-fail dialogue appears about four seconds after death. The robot-off sound is
-    /// started and stopped in the same frame.
+    /// The level-fail dialogue appears about four seconds after death. The robot-off sound plays
+    /// for the last second.
     /// </summary>
     IEnumerator ManageDeathScene()
     {
@@ -358,8 +358,8 @@ public class GamePlayManager : MonoBehaviour
         SoundManager.instance.PlayRobotOffSound(true);
         flareParticles.SetActive(false);
 
-        SoundManager.instance.PlayRobotOffSound(false);
         yield return new WaitForSeconds(1f);
+        SoundManager.instance.PlayRobotOffSound(false);
         gpUiManager.ShowLevelFailDialogue();
     }
 

@@ -99,6 +99,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 			else if (gunStartFiring && hit.transform.tag.Equals ("Envirenment")) {
 				spawnParticle (hit.transform,hit.point);
 			}
+			if (!hit.transform.CompareTag ("Enemy")) {
+				redCrossHair.SetActive (false);
+			}
 
 		}
 		else{
@@ -113,9 +116,10 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 			firing = true;
 			stopping = false;
 			// once ensures only one shell-spawning loop runs at a time; it is reset when firing
-			// stops.
+			// stops, and a loop still waiting from before the release is stopped here.
 			if (!once) {
 				once = true;
+				StopCoroutine ("spawnEmptyBullets");
 				StartCoroutine ("spawnEmptyBullets");
 			}
 			var fnx = pst.emission;

@@ -55,8 +55,10 @@ public class RobotBattleHandler : MonoBehaviour {
         for (int count = 0; count < numberOfEnemiesToSpawn; count++)
         {
             newPositions[count] = Random.Range(0, spawnPositions.Length);
+            positionMatched = true;
 
-            while (positionMatched == true)
+            // With no position left outside the last wave's, the first pick stands.
+            while (positionMatched == true && lastEnemiesCount < spawnPositions.Length)
             {
                 for (int count1 = 0; count1 < lastEnemiesCount; count1++)
                 {

@@ -162,4 +162,14 @@ public class LevelRuleTests : LevelTest
         Assert.Null(Find("Missile(Clone)"));
         Assert.True(Find("RocketButton").GetComponent<Button>().interactable);
     }
+
+    [Fact]
+    public void ABattleWithOneSpawnPointSpawnsThereRatherThanHanging()
+    {
+        Level(17, "wait 0.1");
+        Find("Level17Battle").GetComponent<RobotBattleHandler>().spawnPositions = new[] { Find("Level17Spawn0") };
+        Assert.True(System.Threading.Tasks.Task.Run(() => Run("wait 1", Ok, "wait 8")).Wait(5000));
+        Assert.NotEmpty(Clones("BattleEnemy"));
+        Assert.All(Clones("BattleEnemy"), e => Assert.Equal(At("Level17Spawn0"), e.transform.position));
+    }
 }

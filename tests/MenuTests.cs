@@ -289,13 +289,18 @@ public class MenuTests : GameTest
         Assert.Equal(50, Coins);
         Assert.False(Active("DailyAward"));
         Assert.True(Playing("SoundManager.claimReward"));
+        // The award was given, and this session began, five hours ago: the reloads count those
+        // hours once, at quit.
+        long fiveHours = System.TimeSpan.FromHours(5).Ticks;
+        GameConstants.gameStartTime -= fiveHours;
+        PlayerPrefs.SetString("sysString", (long.Parse(PlayerPrefs.GetString("sysString")) - fiveHours).ToString());
         for (int reload = 0; reload < 2; reload++)
             Run("click MainMenu AboutUsClicked", "click AboutUs BackButtonClicked", "wait 1.1");
         Assert.False(Active("DailyAward"));
         Assert.Equal(50, Coins);
 
         Run("quit");
-        Assert.True(System.TimeSpan.Parse(PlayerPrefs.GetString("differnce")).TotalHours < 1);
+        Assert.InRange(System.TimeSpan.Parse(PlayerPrefs.GetString("differnce")).TotalHours, 5, 5.1);
         GameConstants.adjustTimer = false;
         Play("GamePlay", "wait 1.1");
         Assert.False(Active("DailyAward"));

@@ -119,6 +119,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(c => c.routine == routine); }
 
+        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
+
         public void Invoke(string methodName, float time)
         {
             EngineHost.StartCoroutine(this, InvokeAfter(methodName, time), "Invoke");
