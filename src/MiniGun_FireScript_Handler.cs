@@ -52,7 +52,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		pst = bulletTracer.GetComponent<ParticleSystem> ();
-		var fnx = pst.emission;
 	}
 
 	IEnumerator scanTarget()
@@ -122,8 +121,8 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 				StopCoroutine ("spawnEmptyBullets");
 				StartCoroutine ("spawnEmptyBullets");
 			}
-			var fnx = pst.emission;
-			fnx.enabled =true;
+			var emission = pst.emission;
+			emission.enabled =true;
 			SoundManager.instance.SetMiniGunFiredSound(true);
 			// The shake restarts only after the previous one ends, so it does not stack each
 			// frame.
@@ -144,8 +143,8 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 			stopping = true;
 			SoundManager.instance.SetMiniGunFiredSound(false);
 			miniGun_FrontSideRotator.transform.GetChild (0).GetComponent<MeshRenderer> ().enabled = false;
-			var fnx = pst.emission;
-			fnx.enabled =false;
+			var emission = pst.emission;
+			emission.enabled =false;
 
 		}
 	
@@ -177,9 +176,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 	}
 
 
-	public void fireButton_State(bool temp)
+	public void fireButton_State(bool pressed)
 	{
-		if (temp) {
+		if (pressed) {
 			gunStartFiring = true;
 		} else
 			gunStartFiring = false;
@@ -204,7 +203,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 	/// </summary>
 	void spawnParticle(Transform obj,Vector3 pos)
 	{
-		GameObject clone=Instantiate (fireParticle, pos, obj.rotation)as GameObject;
+		GameObject clone=Instantiate (fireParticle, pos, obj.rotation);
 		Destroy (clone, 1);
 
 

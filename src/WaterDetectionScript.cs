@@ -52,9 +52,9 @@ public class WaterDetectionScript : MonoBehaviour {
 	/// Children 0 and 1 are shown and hidden together with the spray, so their order under this
 	/// object matters.
 	/// </summary>
-	public void WaterButton_State(bool temp)
+	public void WaterButton_State(bool pressed)
 	{
-		if(temp)
+		if(pressed)
 		{
 			startWater=true;
 			transform.GetChild(0).gameObject.SetActive(true);
