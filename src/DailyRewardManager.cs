@@ -28,24 +28,21 @@ public class DailyRewardManager : MonoBehaviour
         if (!GameConstants.adjustTimer)
         {
             GameConstants.adjustTimer = true;
-            GameConstants.gameStartTime = System.Convert.ToInt64(System.DateTime.Now.ToBinary().ToString());
+            GameConstants.gameStartTime = System.DateTime.Now.ToBinary();
         }
         // The gap is measured to the session start, so a reload adds no play time, which quit adds.
         currentDate = DateTime.FromBinary(GameConstants.gameStartTime);
         #region Old Date
 
         // With no saved quit time, the default is the session start, so the gap is zero.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString", GameConstants.gameStartTime.ToString()));
-
-        oldDate = DateTime.FromBinary(temp);
+        oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("sysString", GameConstants.gameStartTime.ToString())));
 
         TimeSpan difference = currentDate.Subtract(oldDate);
         #endregion
 
         // With no saved total, the default is this session's gap, and the gap is then added once
         // more below.
-        TimeSpan differnceInPlayerPrefs = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
-        GameConstants.difference = differnceInPlayerPrefs;
+        GameConstants.difference = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
         GameConstants.difference += difference;
         Debug.Log(GameConstants.difference.Hours);
         // TotalHours, not Hours, so 1 day 2 hours counts as 26, not 2.
@@ -53,9 +50,9 @@ public class DailyRewardManager : MonoBehaviour
         {
             Debug.Log("Claim Reward");
             ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed " );
-            // Subtracting the value from itself resets the total to zero; it is saved with now as the
-            // quit time and session start, so a reload finds no award and the next 24 hours count from here.
-            GameConstants.difference -= GameConstants.difference;
+            // The total is reset to zero and saved with now as the quit time and session start, so a
+            // reload finds no award and the next 24 hours count from here.
+            GameConstants.difference = TimeSpan.Zero;
             GameConstants.gameStartTime = System.DateTime.Now.ToBinary();
             PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
             PlayerPrefs.SetString("differnce", GameConstants.difference.ToString());
@@ -67,9 +64,7 @@ public class DailyRewardManager : MonoBehaviour
     {
         currentDate = System.DateTime.Now;
 
-        long temp = GameConstants.gameStartTime;
-
-        oldDate = DateTime.FromBinary(temp);
+        oldDate = DateTime.FromBinary(GameConstants.gameStartTime);
 
         // Time from the session start to quit is added, so the saved total holds time played plus
         // time away.

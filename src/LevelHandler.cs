@@ -58,7 +58,6 @@ public class LevelHandler : MonoBehaviour {
 		if (currentLevel > GameConstants.TotalLevels) {
 
 			Debug.Log("PlayingWarRobots");
-			string message = currentLevel.ToString ();
 
 		} else {
 		}
