@@ -34,7 +34,7 @@ public abstract class LevelTest : GameTest
     }
 }
 
-/// <summary>Jobs 11 to 27: a level, from its start to its end, as a player plays it.</summary>
+/// <summary>A level, from its start to its end, as a player plays it.</summary>
 public class LevelTests : LevelTest
 {
     [Fact]

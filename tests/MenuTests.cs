@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 10: the splash, the menus, the shops and the daily award.</summary>
+/// <summary>The splash, the menus, the shops and the daily award.</summary>
 public class MenuTests : GameTest
 {
     const string Prefix = "com.ixvorio.flying.robot.firefighter.trucktransform.";

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-/// <summary>Jobs 28 and 29: the iTween and minimap samples.</summary>
+/// <summary>The iTween and minimap samples.</summary>
 public class SampleTests : GameTest
 {
     [Fact]
